@@ -48,6 +48,9 @@ public class game : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
+		// a level has a trailer when the scene holds an object tagged "trailer"
+		trailerObject = GameObject.FindGameObjectWithTag("trailer");
+		isTrailer = trailerObject != null;
 	}
 	
 	// Update is called once per frame
@@ -371,6 +374,11 @@ public class game : MonoBehaviour {
 		if (nextLevel ){ // YOU HAVE COMPLETED THIS LEVEL		
 			// Drawn whenever the level is complete, even on top of a failure screen.
 			GUI.Label (new Rect((Screen.width-454)/2,(Screen.height-94)/2, 454 , 94 ), string.Empty, "clear" );
+		}
+		
+		// show help screen
+		if(help){
+			GUI.Label (new Rect(0,0, Screen.width, Screen.height ), string.Empty, "help" );
 		}
 		
 		// show loading screen
