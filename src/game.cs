@@ -56,8 +56,6 @@ public class game : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-		bool isTrue = true;
-		
 		// TIME CODE
 		int totalLevels;
 		int currentLevel;
@@ -110,7 +108,7 @@ public class game : MonoBehaviour {
 		// if the car is being towed
 		
 		if(isTrailer){
-			if(carParked==isTrue && trailerParked==isTrue){ // when the car and the trailer are both parked									
+			if(carParked && trailerParked){ // when the car and the trailer are both parked									
 				//*****************UPDATE SAVED SCORES********************
 				if(currentLevel==1){
 					// Each completed level stores its own index under its own key; only scene
@@ -166,7 +164,7 @@ public class game : MonoBehaviour {
 				//**************************************************
 				NextLevel();
 			}
-		} else if (carParked==isTrue){ // else if its only a car
+		} else if (carParked){ // else if its only a car
 			//*****************UPDATE SAVED SCORES********************
 			if(currentLevel==1){
 				PlayerPrefs.SetInt ("SavedLevel1",1);
