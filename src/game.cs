@@ -57,10 +57,8 @@ public class game : MonoBehaviour {
 	void Update () {
 	
 		// TIME CODE
-		int totalLevels;
 		int currentLevel;
 		
-		totalLevels = Application.levelCount;
 		currentLevel = Application.loadedLevel;
 		
 		//***********LEVEL COMPLETE - SCORES NEXT LEVEL - SHOW COMPLETE TEXT UNTIL TIMER RUNS OUT - LOAD NEXT LEVEL ******************
